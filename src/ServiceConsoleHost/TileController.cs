@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Web.Http;
+using System.Xml.Linq;
+
+namespace Branetec.Metropolis.ServiceConsoleHost
+{
+    public class TileController : BaseController
+    {
+        // Using a static Dictionary to store tile xml
+        public static System.Collections.Generic.Dictionary<string, XElement> TileXml { get; set; }
+        
+        // GET api/tile/
+        public XElement Get()
+        {
+            string key = TileKey;
+            if (null != TileXml && TileXml.ContainsKey(key))
+                return TileXml[key];
+
+            return new XElement(XName.Get("empty"));
+        }
+
+        // Post /api/tile/
+        public void Post(XElement xml)
+        {
+            if (null == TileXml)
+                TileXml = new Dictionary<string, XElement>();
+
+            TileXml[TileKey] = xml;
+        }
+
+        private string TileKey { get { return string.Format("{0}~{1}", AppId, Caller); } }
+    }
+}

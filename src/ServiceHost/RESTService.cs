@@ -1,0 +1,60 @@
+using System;
+using System.Diagnostics;
+using System.Net.Http;
+using System.ServiceProcess;
+using System.Web.Http;
+using System.Web.Http.SelfHost;
+using Microsoft.Win32;
+
+namespace Branetec.Metropolis.ServiceHost
+{
+    public partial class RESTService : ServiceBase
+    {
+        private static HttpSelfHostServer _server;
+
+        public RESTService()
+        {
+            InitializeComponent();
+            AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Branetec\Metropolis");
+            int port = 8081;            
+            if (null != key)
+                port = (int)key.GetValue("Port", 8081);
+            string address = string.Format("http://127.0.0.1:{0}", port);
+            var config = new HttpSelfHostConfiguration(address);
+            config.Routes.MapHttpRoute(
+                "REST Api", "api/{appid}/{caller}/{controller}/{id}", new { id = RouteParameter.Optional });
+
+            evLg.WriteEntry("Sevice started, port is " + address);
+            _server = new HttpSelfHostServer(config);
+            evLg.WriteEntry("Service created");
+        }
+
+        void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
+        {
+            evLg.WriteEntry("Unhandled exception: " + ((Exception)e.ExceptionObject).Message, EventLogEntryType.Error);
+        }
+
+        protected override void OnStart(string[] args)
+        {
+            evLg.WriteEntry("Service started, listening");
+            try
+            {
+                _server.OpenAsync();
+
+            }
+            catch (Exception ex)
+            {
+                evLg.WriteEntry("Exception: " + ex.Message, EventLogEntryType.Error);
+            }
+        }
+
+        protected override void OnStop()
+        {
+            evLg.WriteEntry("Service stopping");
+            _server.CloseAsync();
+            _server.Dispose();
+            evLg.WriteEntry("No longer listening");
+        }
+    }
+}
