@@ -1,0 +1,10 @@
+namespace Branetec.Metropolis.Win32Helpers
+{
+    public enum ProcessAction
+    {
+        None,
+        Launch,
+        Start,
+        Quit
+    }
+}
