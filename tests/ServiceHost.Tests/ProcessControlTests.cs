@@ -22,6 +22,7 @@ namespace Branetec.Metropolis.ServiceHost.Tests
 
         public void Dispose()
         {
+            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Branetec\Metropolis\" + _app + @"\desktop", false);
             Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Branetec\Metropolis\" + _app, false);
         }
 
