@@ -42,9 +42,14 @@ namespace Branetec.Metropolis.ServiceHost.Tests
             return Send(HttpMethod.Post, "desktopapp", string.Format("{{\"Pid\":{0},\"ProcessPath\":\"/usr/bin/desktop-app\",\"Handle\":\"4660\"}}", Process.GetCurrentProcess().Id));
         }
 
+        private string CallerKey
+        {
+            get { return string.Format(@"HKEY_LOCAL_MACHINE\SOFTWARE\Branetec\Metropolis\{0}\desktop", _app); }
+        }
+
         private ProcessAction? ControlAction()
         {
-            return (ProcessAction?)(Registry.GetValue(string.Format(@"HKEY_LOCAL_MACHINE\SOFTWARE\Branetec\Metropolis\{0}\desktop", _app), "ProcessControlAction", null) as int?);
+            return (ProcessAction?)(Registry.GetValue(CallerKey, "ProcessControlAction", null) as int?);
         }
 
         [Fact]
@@ -53,7 +58,7 @@ namespace Branetec.Metropolis.ServiceHost.Tests
             await RegisterThisProcess();
             Assert.True(RegistryHelper.IsProcessActive(_app, "desktop"));
             Assert.Equal("/usr/bin/desktop-app", RegistryHelper.GetAppProcess(_app));
-            Assert.Equal(4660L, Registry.GetValue(string.Format(@"HKEY_LOCAL_MACHINE\SOFTWARE\Branetec\Metropolis\{0}\desktop", _app), "Handle", null));
+            Assert.Equal(4660L, Registry.GetValue(CallerKey, "Handle", null));
 
             await Send(HttpMethod.Put, "desktopapp");
             Assert.Equal(ProcessAction.None, ControlAction());
