@@ -22,7 +22,7 @@ namespace Branetec.Metropolis.ServiceHost.Tests
 
         public void Dispose()
         {
-            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Branetec\Metropolis\" + _app + @"\desktop", false);
+            RegistryHelper.Unregister(_app, "desktop");
             Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Branetec\Metropolis\" + _app, false);
         }
 
