@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Web.Http;
@@ -8,7 +9,7 @@ namespace Branetec.Metropolis.ServiceConsoleHost
     public class TileController : BaseController
     {
         // Using a static Dictionary to store tile xml
-        public static System.Collections.Generic.Dictionary<string, XElement> TileXml { get; set; }
+        public static ConcurrentDictionary<string, XElement> TileXml { get; set; } = new ConcurrentDictionary<string, XElement>();
         
         // GET api/tile/
         public XElement Get()
@@ -24,7 +25,7 @@ namespace Branetec.Metropolis.ServiceConsoleHost
         public void Post(XElement xml)
         {
             if (null == TileXml)
-                TileXml = new Dictionary<string, XElement>();
+                TileXml = new ConcurrentDictionary<string, XElement>();
 
             TileXml[TileKey] = xml;
         }

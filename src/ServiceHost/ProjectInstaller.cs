@@ -20,8 +20,8 @@ namespace Branetec.Metropolis.ServiceHost
 
         private void ServiceInstaller_MetropolisSvc_AfterInstall(object sender, InstallEventArgs e)
         {
-            ServiceController controller = new ServiceController(this.serviceInstaller_MetropolisSvc.ServiceName);
-            controller.Start();
+            using (ServiceController controller = new ServiceController(this.serviceInstaller_MetropolisSvc.ServiceName))
+                controller.Start();
         }
     };
 }

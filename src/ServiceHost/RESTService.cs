@@ -19,7 +19,10 @@ namespace Branetec.Metropolis.ServiceHost
             RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Branetec\Metropolis");
             int port = 8081;            
             if (null != key)
+            {
                 port = (int)key.GetValue("Port", 8081);
+                key.Close();
+            }
             string address = string.Format("http://127.0.0.1:{0}", port);
             var config = new HttpSelfHostConfiguration(address);
             config.Routes.MapHttpRoute(
@@ -40,19 +43,20 @@ namespace Branetec.Metropolis.ServiceHost
             evLg.WriteEntry("Service started, listening");
             try
             {
-                _server.OpenAsync();
+                _server.OpenAsync().GetAwaiter().GetResult();
 
             }
             catch (Exception ex)
             {
                 evLg.WriteEntry("Exception: " + ex.Message, EventLogEntryType.Error);
+                throw;
             }
         }
 
         protected override void OnStop()
         {
             evLg.WriteEntry("Service stopping");
-            _server.CloseAsync();
+            _server.CloseAsync().Wait();
             _server.Dispose();
             evLg.WriteEntry("No longer listening");
         }
