@@ -12,7 +12,7 @@ namespace Branetec.Metropolis.ServiceHost.Tests
         public void ServiceFailsToStartWhileItsPortIsTaken()
         {
             // The collection's service holds the port; a second one, started as the README starts it, must fail rather than run deaf.
-            string lockFile = Path.Combine(Path.GetTempPath(), ServiceFixture.NewAppId() + ".lock");
+            string lockFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".lock");
             var start = new ProcessStartInfo("mono-service", string.Format("--debug -l:{0} \"{1}\"", lockFile, typeof(RESTService).Assembly.Location))
             {
                 UseShellExecute = false
