@@ -28,17 +28,17 @@ namespace Branetec.Metropolis.ServiceHost
         /// </summary>
         private void InitializeComponent()
         {
-            this.evLg = new System.Diagnostics.EventLog();
-            ((System.ComponentModel.ISupportInitialize)(this.evLg)).BeginInit();
-            this.evLg.Log = "Application";
-            this.evLg.Source = "MetropolisSvc";
+            this.eventLog = new System.Diagnostics.EventLog();
+            ((System.ComponentModel.ISupportInitialize)(this.eventLog)).BeginInit();
+            this.eventLog.Log = "Application";
+            this.eventLog.Source = "MetropolisSvc";
             this.CanShutdown = true;
             this.ServiceName = "MetropolisSvc";
-            ((System.ComponentModel.ISupportInitialize)(this.evLg)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.eventLog)).EndInit();
 
         }
         #endregion
 
-        private System.Diagnostics.EventLog evLg;
+        private System.Diagnostics.EventLog eventLog;
     }
 }

@@ -28,19 +28,19 @@ namespace Branetec.Metropolis.ServiceHost
             config.Routes.MapHttpRoute(
                 "REST Api", "api/{appid}/{caller}/{controller}/{id}", new { id = RouteParameter.Optional });
 
-            evLg.WriteEntry("Sevice started, port is " + address);
+            eventLog.WriteEntry("Sevice started, port is " + address);
             _server = new HttpSelfHostServer(config);
-            evLg.WriteEntry("Service created");
+            eventLog.WriteEntry("Service created");
         }
 
         void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
-            evLg.WriteEntry("Unhandled exception: " + ((Exception)e.ExceptionObject).Message, EventLogEntryType.Error);
+            eventLog.WriteEntry("Unhandled exception: " + ((Exception)e.ExceptionObject).Message, EventLogEntryType.Error);
         }
 
         protected override void OnStart(string[] args)
         {
-            evLg.WriteEntry("Service started, listening");
+            eventLog.WriteEntry("Service started, listening");
             try
             {
                 _server.OpenAsync().GetAwaiter().GetResult();
@@ -48,17 +48,17 @@ namespace Branetec.Metropolis.ServiceHost
             }
             catch (Exception ex)
             {
-                evLg.WriteEntry("Exception: " + ex.Message, EventLogEntryType.Error);
+                eventLog.WriteEntry("Exception: " + ex.Message, EventLogEntryType.Error);
                 throw;
             }
         }
 
         protected override void OnStop()
         {
-            evLg.WriteEntry("Service stopping");
+            eventLog.WriteEntry("Service stopping");
             _server.CloseAsync().Wait();
             _server.Dispose();
-            evLg.WriteEntry("No longer listening");
+            eventLog.WriteEntry("No longer listening");
         }
     }
 }
