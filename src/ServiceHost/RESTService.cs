@@ -20,7 +20,7 @@ namespace Branetec.Metropolis.ServiceHost
             int port = 8081;            
             if (null != key)
             {
-                port = (int)key.GetValue("Port", 8081);
+                port = (int)key.GetValue("Port", port);
                 key.Close();
             }
             string address = string.Format("http://127.0.0.1:{0}", port);
