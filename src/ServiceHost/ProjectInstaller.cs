@@ -23,5 +23,5 @@ namespace Branetec.Metropolis.ServiceHost
             using (ServiceController controller = new ServiceController(this.serviceInstaller_MetropolisSvc.ServiceName))
                 controller.Start();
         }
-    };
+    }
 }
