@@ -1,5 +1,4 @@
 using System.Collections.Concurrent;
-using System.Collections.Generic;
 using System.Net.Http;
 using System.Web.Http;
 using System.Xml.Linq;
@@ -15,7 +14,7 @@ namespace Branetec.Metropolis.ServiceConsoleHost
         public XElement Get()
         {
             string key = TileKey;
-            if (null != TileXml && TileXml.ContainsKey(key))
+            if (TileXml.ContainsKey(key))
                 return TileXml[key];
 
             return new XElement(XName.Get("empty"));
@@ -24,9 +23,6 @@ namespace Branetec.Metropolis.ServiceConsoleHost
         // Post /api/tile/
         public void Post(XElement xml)
         {
-            if (null == TileXml)
-                TileXml = new ConcurrentDictionary<string, XElement>();
-
             TileXml[TileKey] = xml;
         }
 
